@@ -1,0 +1,16 @@
+using OpenHardwareMonitor.Hardware;
+
+/// <summary>
+/// Settings are discarded; every lookup returns an empty string.
+/// </summary>
+class PersistentSettings : ISettings
+{
+    public PersistentSettings()
+    {
+    }
+
+    public void Remove(string name) { }
+    public bool Contains(string name) { return true; }
+    public void SetValue(string name, string value) { }
+    public string GetValue(string name, string value) { return ""; }
+}

@@ -49,10 +49,10 @@ class OpenHardwareInterface
 
     public float temp(int index)
     {
-        // Out-of-range indices yield -1 instead of throwing.
+        // Out-of-range indices and sensors with no reading yet yield -1 instead of throwing.
         if (index >= 0 && index < _sensors.GetLength(0))
         {
-            return (float)_sensors[index].Value;
+            return _sensors[index].Value ?? -1;
         }
 
         return -1;

@@ -1,7 +1,7 @@
 using OpenHardwareMonitor.Hardware;
 
 /// <summary>
-/// Settings are discarded; every lookup returns an empty string.
+/// Settings are discarded; every lookup returns the caller's default.
 /// </summary>
 class PersistentSettings : ISettings
 {
@@ -10,7 +10,7 @@ class PersistentSettings : ISettings
     }
 
     public void Remove(string name) { }
-    public bool Contains(string name) { return true; }
+    public bool Contains(string name) { return false; }
     public void SetValue(string name, string value) { }
-    public string GetValue(string name, string value) { return ""; }
+    public string GetValue(string name, string value) { return value; }
 }

@@ -24,6 +24,7 @@ public class Tests
 
         var ohi = new OpenHardwareInterface();
         Assert.Equal(3, ohi.count());
+        Assert.Equal(-1, ohi.temp(0));
         ohi.update();
         Assert.Equal(new[] { 41.5f, 43f, 50.25f }, new[] { ohi.temp(0), ohi.temp(1), ohi.temp(2) });
         File.WriteAllText(Path.Combine(k10, "temp1_input"), "60000\n");

@@ -19,14 +19,8 @@ class OpenHardwareInterface
         // zero byte.
         SByte* buffer = (SByte*)Marshal.StringToHGlobalAnsi(s).ToPointer();
         SByte* ptr = buffer;
-        if (*ptr != 0)
-        {
-            do
-            {
-                ptr++;
-            }
-            while (*ptr != 0);
-        }
+        while (*ptr != 0)
+            ptr++;
         int num = (int)(ptr - buffer);
         Module1.dp(os, buffer, (uint)num);
 

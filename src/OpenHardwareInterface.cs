@@ -21,12 +21,10 @@ class OpenHardwareInterface
         SByte* ptr = buffer;
         while (*ptr != 0)
             ptr++;
-        int num = (int)(ptr - buffer);
-        Module1.dp(os, buffer, (uint)num);
+        Module1.dp(os, buffer, (uint)(ptr - buffer));
 
         // The buffer must be freed after dp returns, or each call leaks the unmanaged copy.
-        IntPtr memory = new IntPtr((void*)buffer);
-        Marshal.FreeHGlobal(memory);
+        Marshal.FreeHGlobal((IntPtr)buffer);
     }
 
     public void update() {
